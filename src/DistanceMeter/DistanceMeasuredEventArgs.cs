@@ -2,6 +2,8 @@ using System;
 
 namespace DistanceMeter
 {
+    public delegate void DistanceMeasuredHandler(object sender, DistanceMeasuredEventArgs e);
+
     public class DistanceMeasuredEventArgs : EventArgs
     {
         public readonly double DistanceInDeltas;
