@@ -224,7 +224,10 @@ namespace DistanceMeter
         private void Draw(Graphics g)
         {
             // The background is repainted on every Paint, before the cells are drawn over it.
-            g.FillRectangle(new SolidBrush(backGroundColor), left, top, displayWidth, displayHeight);
+            using (Brush brush = new SolidBrush(backGroundColor))
+            {
+                g.FillRectangle(brush, left, top, displayWidth, displayHeight);
+            }
             for (int rowIndex = 0; rowIndex < numberOfRows; rowIndex++)
             {
                 for (int colomnIndex = 0; colomnIndex < numberOfColomns; colomnIndex++)

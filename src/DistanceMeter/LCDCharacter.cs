@@ -140,6 +140,7 @@ namespace DistanceMeter
                         PointSize,
                         PointSize
                         );
+                    brush.Dispose();
                 }
             }
         }
