@@ -10,11 +10,11 @@ namespace DistanceMeter
 		{
             get
             {
-                object[] assembly = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false);
 
-                if (assembly.Length > 0)
+                if (attributes.Length > 0)
                 {
-                    AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)assembly[0];
+                    AssemblyTitleAttribute titleAttribute = (AssemblyTitleAttribute)attributes[0];
 
                     if (titleAttribute.Title != "")
                     {
@@ -38,14 +38,14 @@ namespace DistanceMeter
 		{
             get
             {
-                object[] assembly = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false);
 
-                if (assembly.Length == 0)
+                if (attributes.Length == 0)
                 {
                     return String.Empty;
                 }
 
-                return ((AssemblyDescriptionAttribute)assembly[0]).Description;
+                return ((AssemblyDescriptionAttribute)attributes[0]).Description;
             }
 		}
 
@@ -53,14 +53,14 @@ namespace DistanceMeter
 		{
             get
             {
-                object[] assembly = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyProductAttribute), false);
 
-                if (assembly.Length == 0)
+                if (attributes.Length == 0)
                 {
                     return String.Empty;
                 }
 
-                return ((AssemblyProductAttribute)assembly[0]).Product;
+                return ((AssemblyProductAttribute)attributes[0]).Product;
             }
 		}
 
@@ -68,13 +68,13 @@ namespace DistanceMeter
 		{
             get
             {
-                object[] assembly = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCopyrightAttribute), false);
 
-                if (assembly.Length == 0)
+                if (attributes.Length == 0)
                 {
                     return String.Empty;
                 }
-                return ((AssemblyCopyrightAttribute)assembly[0]).Copyright;
+                return ((AssemblyCopyrightAttribute)attributes[0]).Copyright;
             }
 		}
 
@@ -82,14 +82,14 @@ namespace DistanceMeter
 		{
             get
             {
-                object[] assembly = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
+                object[] attributes = Assembly.GetExecutingAssembly().GetCustomAttributes(typeof(AssemblyCompanyAttribute), false);
 
-                if (assembly.Length == 0)
+                if (attributes.Length == 0)
                 {
                     return String.Empty;
                 }
 
-                return ((AssemblyCompanyAttribute)assembly[0]).Company;
+                return ((AssemblyCompanyAttribute)attributes[0]).Company;
             }
 		}
 	}
